@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Health starts dead until InitHealth is called, so damage before then is ignored.
+/// </summary>
+public class Health : MonoBehaviour
+{
+    [field: SerializeField] public int CurrHealth { get; private set; }
+    public int MaxHealth { get; private set; }
+    [field: SerializeField]
+    public UnityEvent<int, int> OnHealthChange { get; private set; }
+    [field: SerializeField] 
+    public UnityEvent OnDeath { get; private set; }
+
+    public bool IsDeath { get; private set; } = true;
+    
+    public void InitHealth(int amout)
+    {
+        CurrHealth = amout;
+        MaxHealth = amout;
+        IsDeath = false;
+        OnHealthChange.Invoke(CurrHealth, MaxHealth);
+    }
+
+    public void InvokeOnHealthChange()
+    {
+        // With one argument Max simply returns the value, so negative health is passed on
+        // unclamped here.
+        OnHealthChange.Invoke(Mathf.Max(CurrHealth), MaxHealth);
+    }
+
+    public void DealDamage(int amout)
+    {
+        // Zero or negative damage and damage to a dead card are ignored.
+        if (amout <= 0 || IsDeath)
+        {
+            return;
+        }
+        CurrHealth -= amout;
+        OnHealthChange.Invoke(Mathf.Max(CurrHealth, 0), MaxHealth);
+        // IsDeath is not set here, so further hits keep firing OnDeath until Clear is called.
+        if(CurrHealth <= 0) OnDeath.Invoke();
+    }
+
+    internal void Clear()
+    {
+        CurrHealth = 0;
+        MaxHealth = 0;
+        IsDeath = true;
+    }
+}
