@@ -109,13 +109,13 @@ public class Card : MonoBehaviour
             AudioManager.ActiveIntance.Play("PutDown");
 
             // A zero-direction cast only tests overlap at the raw mouse point with radius 0.1. The
-            // card itself can be hit, which is why it is skipped below.
+            // card and the cards it carries can be hit, which is why its own pile is skipped below.
             RaycastHit2D[] hits = Physics2D.CircleCastAll(Camera.main.ScreenToWorldPoint(Input.mousePosition), .1f, Vector2.zero);
             _collider.isTrigger = false;
             foreach (var hit in hits)
             {
                 Card card = hit.collider.GetComponent<Card>();
-                if (card && card != this)
+                if (card && card.GetTopCard() != this)
                 {
                     // The card drops onto the bottom of the first other pile hit. If nothing is
                     // hit, it becomes a pile of its own.
