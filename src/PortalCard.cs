@@ -109,9 +109,10 @@ public class PortalCard : Card
         }
         PortalCardInfo card = _info as PortalCardInfo;
         TimeManager.Instance.IncreaseStage();
-        // Without a next stage the win screen loads, and SetInfo still runs with a null info.
+        // Without a next stage the win screen loads; otherwise the portal becomes the next stage.
         if(!card.NextFaze)
             UIScriptManu.Instance.LoadWin();
-        SetInfo(card.NextFaze);
+        else
+            SetInfo(card.NextFaze);
     }
 }
