@@ -99,9 +99,9 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        /// <summary>Every collider whose box overlaps the circle, frontmost first (the direction is not used).</summary>
+        /// <summary>Every collider whose box overlaps the circle, frontmost first, the newest first at the same z (the direction is not used).</summary>
         public static RaycastHit2D[] CircleCastAll(Vector2 origin, float radius, Vector2 direction) =>
-            Host.Live<Collider2D>().Where(c => c.Contains(origin, radius)).OrderBy(c => c.transform.position.z)
+            Enumerable.Reverse(Host.Live<Collider2D>()).Where(c => c.Contains(origin, radius)).OrderBy(c => c.transform.position.z)
                 .Select(c => new RaycastHit2D { collider = c }).ToArray();
     }
 

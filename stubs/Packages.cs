@@ -140,18 +140,19 @@ namespace DG.Tweening
     public delegate void DOSetter<in T>(T value);
     public enum RotateMode { Fast }
 
-    /// <summary>A linear tween on scaled time.</summary>
+    /// <summary>A linear tween on scaled time; it reads its start value on its first step, as DOTween does.</summary>
     public class Tween
     {
         internal object target;
         internal float duration, elapsed;
+        internal Func<Action<float>> begin;
         internal Action<float> apply;
         internal TweenCallback onComplete;
         internal bool killed;
 
         internal void Complete()
         {
-            apply(1);
+            (apply ??= begin())(1);
             killed = true;
             onComplete?.Invoke();
         }
@@ -163,17 +164,20 @@ namespace DG.Tweening
     {
         static readonly List<Tween> tweens = new List<Tween>();
 
-        internal static Tweener Add(object target, float duration, Action<float> apply)
+        internal static Tweener Add(object target, float duration, Func<Action<float>> begin)
         {
-            var t = new Tweener { target = target, duration = duration, apply = apply };
+            var t = new Tweener { target = target, duration = duration, begin = begin };
             tweens.Add(t);
             return t;
         }
 
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
-            var start = getter();
-            return Add(null, duration, k => setter(Vector3.Lerp(start, endValue, k)));
+            return Add(null, duration, () =>
+            {
+                var start = getter();
+                return k => setter(Vector3.Lerp(start, endValue, k));
+            });
         }
 
         public static int KillAll(bool complete = false) => Kill(t => true, complete);
@@ -201,7 +205,7 @@ namespace DG.Tweening
                     continue;
                 }
                 t.elapsed += deltaTime;
-                if (t.elapsed < t.duration) Host.Guard(() => t.apply(t.elapsed / t.duration));
+                if (t.elapsed < t.duration) Host.Guard(() => (t.apply ??= t.begin())(t.elapsed / t.duration));
                 else Host.Guard(t.Complete);
             }
         }
@@ -222,30 +226,42 @@ namespace DG.Tweening
 
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            var start = target.rotation.eulerAngles;
-            var delta = endValue - start;
-            delta = new Vector3(Shortest(delta.x), Shortest(delta.y), Shortest(delta.z));
-            return DOTween.Add(target, duration, k => target.rotation = Quaternion.Euler(start + delta * k));
+            return DOTween.Add(target, duration, () =>
+            {
+                var start = target.rotation.eulerAngles;
+                var delta = endValue - start;
+                delta = new Vector3(Shortest(delta.x), Shortest(delta.y), Shortest(delta.z));
+                return k => target.rotation = Quaternion.Euler(start + delta * k);
+            });
         }
 
         static float Shortest(float a) => ((a % 360) + 540) % 360 - 180;
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            var start = target.localScale;
-            return DOTween.Add(target, duration, k => target.localScale = Vector3.Lerp(start, endValue, k));
+            return DOTween.Add(target, duration, () =>
+            {
+                var start = target.localScale;
+                return k => target.localScale = Vector3.Lerp(start, endValue, k);
+            });
         }
 
         public static Tweener DOFade(this AudioSource target, float endValue, float duration)
         {
-            var start = target.volume;
-            return DOTween.Add(target, duration, k => target.volume = Mathf.Lerp(start, endValue, k));
+            return DOTween.Add(target, duration, () =>
+            {
+                var start = target.volume;
+                return k => target.volume = Mathf.Lerp(start, endValue, k);
+            });
         }
 
         public static Tweener DOFade(this UnityEngine.UI.Image target, float endValue, float duration)
         {
-            var start = target.color.a;
-            return DOTween.Add(target, duration, k => target.color = new Color(target.color.r, target.color.g, target.color.b, Mathf.Lerp(start, endValue, k)));
+            return DOTween.Add(target, duration, () =>
+            {
+                var start = target.color.a;
+                return k => target.color = new Color(target.color.r, target.color.g, target.color.b, Mathf.Lerp(start, endValue, k));
+            });
         }
     }
 }
