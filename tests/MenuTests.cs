@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class MenuTests
@@ -8,8 +9,31 @@ public class MenuTests
         Scene.Load(0);
         Scene.Drag(-2, 0.3f, 2, 0.3f);
         Scene.Do("wait 2.9");
-        Assert.Equal(0, UnityEngine.Host.Scene);
+        Assert.Equal(0, Host.Scene);
         Scene.Do("wait 0.2");
-        Assert.Equal(1, UnityEngine.Host.Scene);
+        Assert.Equal(1, Host.Scene);
+    }
+
+    [Fact]
+    public void TakingTheVillagerOffCancelsTheBar()
+    {
+        Scene.Load(0);
+        Scene.Drag(-2, 0.3f, 2, 0.3f);
+        Scene.Do("wait 2");
+        Scene.Drag(2, -0.1f, -2, -0.1f);
+        Assert.Empty(Scene.Shown("Progress"));
+        Scene.Drag(-2, -0.1f, 2, -0.1f);
+        Scene.Do("wait 2");
+        Assert.Equal(0, Host.Scene);
+    }
+
+    [Fact]
+    public void SwitchTurnsItsButtonAndBack()
+    {
+        Scene.Load(0);
+        Scene.Do("click Switch", "wait 0.1");
+        Assert.Contains("rotation (0, 2.", Scene.Shown("Switch")[0]);
+        Scene.Do("wait 0.5");
+        Assert.DoesNotContain("rotation", Scene.Shown("Switch")[0]);
     }
 }
