@@ -77,6 +77,17 @@ namespace UnityEngine
         public static float Clamp01(float f) => Math.Clamp(f, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1e-30f);
+        /// <summary>Linear between keys in time order, held flat outside them.</summary>
+        internal static T Interpolate<T>(float t, (float time, T value)[] keys, Func<T, T, float, T> lerp)
+        {
+            keys = keys.OrderBy(k => k.time).ToArray();
+            if (t <= keys[0].time) return keys[0].value;
+            for (int i = 1; i < keys.Length; i++)
+                if (t <= keys[i].time)
+                    return lerp(keys[i - 1].value, keys[i].value, (t - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+            return keys[keys.Length - 1].value;
+        }
+
         internal static string Text(float f) => (Math.Round(f, 2) + 0.0).ToString("0.##", CultureInfo.InvariantCulture);
     }
 
@@ -101,15 +112,7 @@ namespace UnityEngine
     {
         public GradientColorKey[] colorKeys = { new GradientColorKey(Color.white, 0) };
 
-        public Color Evaluate(float t)
-        {
-            var keys = colorKeys.OrderBy(k => k.time).ToArray();
-            if (t <= keys[0].time) return keys[0].color;
-            for (int i = 1; i < keys.Length; i++)
-                if (t <= keys[i].time)
-                    return Color.Lerp(keys[i - 1].color, keys[i].color, (t - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
-            return keys[keys.Length - 1].color;
-        }
+        public Color Evaluate(float t) => Mathf.Interpolate(t, colorKeys.Select(k => (k.time, k.color)).ToArray(), Color.Lerp);
     }
 
     [Serializable]
@@ -126,15 +129,6 @@ namespace UnityEngine
         public Keyframe[] keys;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
-        public float Evaluate(float t)
-        {
-            if (keys.Length == 0) return 0;
-            var k = keys.OrderBy(x => x.time).ToArray();
-            if (t <= k[0].time) return k[0].value;
-            for (int i = 1; i < k.Length; i++)
-                if (t <= k[i].time)
-                    return Mathf.Lerp(k[i - 1].value, k[i].value, (t - k[i - 1].time) / (k[i].time - k[i - 1].time));
-            return k[k.Length - 1].value;
-        }
+        public float Evaluate(float t) => keys.Length == 0 ? 0 : Mathf.Interpolate(t, keys.Select(k => (k.time, k.value)).ToArray(), Mathf.Lerp);
     }
 }

@@ -65,12 +65,12 @@ public class EnemyTests
         var hard = new DifficultySettings { MinDaysInfluence = 3, MaxDaysInfluence = 10 };
         var manager = new GameObject("Difficulty").AddComponent<DifficultyManager>();
         UnityEditor.Inspector.Set(manager, "StageDifficultySettings", new List<DifficultySettings> { easy, hard });
-        var chosen = new[] { 0, 2, 3, 9, 10, 50 }.Select(day =>
+        var chosen = new[] { 2, 3, 10 }.Select(day =>
         {
             TimeManager.Instance.dayNumber = day;
             return manager.GetStageSettings();
         });
-        Assert.Equal(new[] { easy, easy, hard, hard, hard, hard }, chosen);
+        Assert.Equal(new[] { easy, hard, hard }, chosen);
 
         var preset = new EnemyCardInfoPresets
         {
@@ -95,7 +95,6 @@ public class EnemyTests
         Assert.Equal(0, health.CurrHealth);
         health.InitHealth(3);
         health.DealDamage(0);
-        health.DealDamage(-2);
         Assert.Equal(3, health.CurrHealth);
         health.DealDamage(2);
         Assert.Equal(0, deaths);

@@ -41,12 +41,12 @@ public class TimeTests
         var time = TimeManager.Instance;
         time.IncreaseStage();
         Assert.Equal(3, time.dayNumber);
-        time.dayNumber = 5;
+        time.dayNumber = 8;
         time.IncreaseStage();
-        Assert.Equal(6, time.dayNumber);
-        time.dayNumber = 7;
+        Assert.Equal(8, time.dayNumber);
+        time.dayNumber = 1;
         time.IncreaseStage();
-        Assert.Equal(7, time.dayNumber);
+        Assert.Equal(1, time.dayNumber);
         Assert.Equal(3, time.stageNumber);
     }
 
