@@ -40,7 +40,7 @@ namespace UnityEngine
         public override string ToString() => "(" + Mathf.Text(x) + ", " + Mathf.Text(y) + ", " + Mathf.Text(z) + ")";
     }
 
-    /// <summary>Keeps the Euler angles it was made from, as DESIGN asks of rotations.</summary>
+    /// <summary>Keeps the Euler angles it was made from.</summary>
     [Serializable]
     public struct Quaternion
     {
