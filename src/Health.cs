@@ -25,9 +25,7 @@ public class Health : MonoBehaviour
 
     public void InvokeOnHealthChange()
     {
-        // With one argument Max simply returns the value, so negative health is passed on
-        // unclamped here.
-        OnHealthChange.Invoke(Mathf.Max(CurrHealth), MaxHealth);
+        OnHealthChange.Invoke(Mathf.Max(CurrHealth, 0), MaxHealth);
     }
 
     public void DealDamage(int amout)
@@ -39,8 +37,12 @@ public class Health : MonoBehaviour
         }
         CurrHealth -= amout;
         OnHealthChange.Invoke(Mathf.Max(CurrHealth, 0), MaxHealth);
-        // IsDeath is not set here, so further hits keep firing OnDeath until Clear is called.
-        if(CurrHealth <= 0) OnDeath.Invoke();
+        // A dead card ignores further hits, so OnDeath fires once.
+        if(CurrHealth <= 0)
+        {
+            IsDeath = true;
+            OnDeath.Invoke();
+        }
     }
 
     internal void Clear()

@@ -100,5 +100,7 @@ public class EnemyTests
         Assert.Equal(0, deaths);
         health.DealDamage(1);
         Assert.Equal(1, deaths);
+        health.DealDamage(1);
+        Assert.Equal(1, deaths);
     }
 }
