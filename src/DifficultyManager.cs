@@ -68,7 +68,7 @@ public class EnemyCardInfoPresets
             // Maps the day onto the curve's 0..1 input; e.g. Min 0, Max 10, day 5 gives 0.5. Equal
             // Min and Max divide zero by zero.
             var localMaxStage = MaxDaysInfluence - MinDaysInfluence;
-            var clampedCurrentStage = System.Math.Clamp(TimeManager.Instance.dayNumber, 0, localMaxStage);
+            var clampedCurrentStage = System.Math.Clamp(TimeManager.Instance.dayNumber - MinDaysInfluence, 0, localMaxStage);
             // Curve output divides the base, so a higher curve means faster spawns; e.g. base 1,
             // curve 2, variation 0.05 gives 0.55 s.
             return BaseTimePerSpawn * 1 / TimePerSpawn_DifCurve.Evaluate(clampedCurrentStage / (float)localMaxStage) + Random.Range(TimePerSpawn_VariationRange.x, TimePerSpawn_VariationRange.y);

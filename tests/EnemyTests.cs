@@ -82,6 +82,8 @@ public class EnemyTests
         Assert.Equal(10 / 1.5f, preset.GetScaledRandomTimePerSpawn(0, 10), 3);
         TimeManager.Instance.dayNumber = 20;
         Assert.Equal(5, preset.GetScaledRandomTimePerSpawn(0, 10), 3);
+        TimeManager.Instance.dayNumber = 9;
+        Assert.Equal(10 / 1.5f, preset.GetScaledRandomTimePerSpawn(4, 14), 3);
     }
 
     [Fact]
