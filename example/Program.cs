@@ -196,6 +196,7 @@ public static class Game
         customCamera.currCamera = camera;
         customCamera.MinZoom = 3;
         customCamera.MaxZoom = 8;
+        customCamera.BouderyOffset = new Vector2(20, 4);
         var managers = manu.gameObject;
         managers.AddComponent<DifficultyManager>().Set("StageDifficultySettings", new List<DifficultySettings> { difficulty });
         var waves = managers.AddComponent<WaveManager>().Set("Width", 16f).Set("Height", 10f);

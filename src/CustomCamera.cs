@@ -70,7 +70,7 @@ public class CustomCamera : MonoBehaviour
          move.z = 0;
          var   dims = Vector2.zero;
          dims.x = 2f * (currCamera.orthographicSize * Screen.width / Screen.height);
-         dims.x = 2f * (currCamera.orthographicSize * Screen.height / Screen.width);
+         dims.y = 2f * (currCamera.orthographicSize * Screen.height / Screen.width);
 
          Vector3 finalMove = currCamera.transform.position + move * 1f;
          // Clamps the camera between Boundery1 and Boundery2, widened by BouderyOffset and pulled

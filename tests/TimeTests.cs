@@ -77,8 +77,8 @@ public class TimeTests
         var camera = Camera.main;
         Scene.Do("mouse 0 -5", "down", "mouse 1 -5", "mouse 3 -5");
         Assert.True(camera.transform.position.x < -0.5f);
-        Scene.Do("mouse 9 -5", "up");
-        Assert.Equal(-4.375f, camera.transform.position.x, 3);
+        Scene.Do("mouse 9 5", "up");
+        Assert.Equal(-4.375f, camera.transform.position.y, 3);
         Scene.Do("scroll 1", "scroll 1", "scroll 1");
         Assert.Equal(3, camera.orthographicSize);
         Scene.Do("scroll -1");
