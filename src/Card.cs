@@ -241,6 +241,11 @@ public class Card : MonoBehaviour
         _info = info;
         _vizualizer.InitVisual(_info);
 
+        if (!_info.IsMovable)
+        {
+            _rigidbody2D.bodyType = RigidbodyType2D.Kinematic;
+        }
+
         if (!_info.HasHeath)
         {
             return;
@@ -254,11 +259,6 @@ public class Card : MonoBehaviour
         else
         {
             _health.InvokeOnHealthChange();
-        }
-
-        if (!_info.IsMovable)
-        {
-            _rigidbody2D.bodyType = RigidbodyType2D.Kinematic;
         }
     }
 

@@ -32,6 +32,7 @@ public class MoveTests
 
         Scene.Drag(0, 0.6f, 5, -3);
         Assert.Equal(Vector3.zero, PortalCard.Instance.transform.position);
+        Assert.Equal(RigidbodyType2D.Kinematic, Scene.Spawn(Game.Play, 5, -4).GetComponent<Rigidbody2D>().bodyType);
     }
 
     [Fact]
