@@ -271,7 +271,7 @@ public class Card : MonoBehaviour
     {
         Disable(false);
         SetInfo(_info.OtherSide);
-        OnPileChange();
+        GetTopCard().OnPileChange();
     }
 
     public void StartSwapCard()
@@ -335,9 +335,10 @@ public class Card : MonoBehaviour
     {
 
 
+        // Leaving the pile first makes it recompute its crafting without this card.
         if (_parentCard)
         {
-            _parentCard.GetTopCard().OnPileChange();
+            SetAsParent();
         }
         DefaultDestroy();
     }
@@ -352,9 +353,10 @@ public class Card : MonoBehaviour
             return;
         }
 
+        // Leaving the pile first makes it recompute its crafting without this card.
         if (_parentCard)
         {
-            _parentCard.GetTopCard().OnPileChange();
+            SetAsParent();
         }
         DefaultDestroy();
     }

@@ -10,6 +10,11 @@ public class TimeTests
         var villager = Scene.Spawn(Game.Villager, -6, -4);
         var berry = Scene.Spawn(Game.Berry, -4, -4);
         var tree = Scene.Spawn(Game.Tree, 6, -4);
+        var wood = Scene.Spawn(Game.Wood, 2, -4);
+        Scene.Spawn(Game.Wood, 4, -4);
+        Scene.Drag(4, -3.5f, 2, -3.5f);
+        Scene.Drag(-4, -3.5f, 2, -3.5f);
+        Scene.Do("mouse 0 -5.5");
         villager._health.DealDamage(2);
         var hand = Scene.Shown("Clock/Hand")[0];
         Scene.Do("wait 20");
@@ -23,10 +28,14 @@ public class TimeTests
         Assert.Same(Game.Guard, villager.GetInfo());
         Assert.Equal(3, villager._health.CurrHealth);
         Assert.False(berry);
+        Assert.True(Scene.Get<Crafting>(wood, "_crafting").IsRuning);
         Assert.Same(Game.Tree, tree.GetInfo());
         Assert.Same(Game.PortalI, PortalCard.Instance.GetInfo());
+        Scene.Drag(-6, -3.5f, 6, -3.5f);
+        Assert.False(Scene.Get<Crafting>(tree, "_crafting").IsRuning);
         Scene.Do("wait 40");
         Assert.Same(Game.Villager, villager.GetInfo());
+        Assert.True(Scene.Get<Crafting>(tree, "_crafting").IsRuning);
         Assert.Equal(1, TimeManager.Instance.dayNumber);
     }
 
