@@ -31,9 +31,9 @@ public class MenuTests
     public void SwitchTurnsItsButtonAndBack()
     {
         Scene.Load(0);
-        Scene.Do("click Switch", "wait 0.1");
-        Assert.Contains("rotation (0, 2.", Scene.Shown("Switch")[0]);
-        Scene.Do("wait 0.5");
+        Scene.Do("click Switch", "wait 0.48");
+        Assert.Contains("rotation (0, 90,", Scene.Shown("Switch")[0]);
+        Scene.Do("wait 0.54");
         Assert.DoesNotContain("rotation", Scene.Shown("Switch")[0]);
     }
 }
