@@ -38,6 +38,7 @@ public class PopulateList : MonoBehaviour
             cardInfo1 = null;
             cardInfo2 = null;
             currentCardType = null;
+            currentAmount = 0;
 
             panel = Instantiate(panelItem);
             // Without worldPositionStays set to false the row keeps its world scale, so scale is
@@ -65,7 +66,7 @@ public class PopulateList : MonoBehaviour
                         }
                     }
                     currentCardType = card;
-                    currentAmount = 1;
+                    currentAmount += 1;
                 }
                 else
                 {

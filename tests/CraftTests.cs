@@ -82,9 +82,14 @@ public class CraftTests
     public void CodexListsEachRecipeWithCountsAndHoverGrowsTheButton()
     {
         Scene.Load(1);
+        var recipes = Scene.Get<CardRecepies>(CardRecepiesManager.Instance, "_recipes");
+        var three = new CardRecipe().Set("RequiredCards", new List<CardInfo> { Game.Berry, Game.Tree, Game.Tree, Game.Villager })
+            .Set("ResultCards", new List<CardInfo> { Game.Meat });
+        recipes.Recipes.Add(three);
         Scene.Do("click Codex");
+        recipes.Recipes.Remove(three);
         var texts = Scene.Shown("RecipeItem").Where(l => l.Contains(" text ")).Select(l => l.Substring(l.IndexOf(" text ") + 6).Trim());
-        Assert.Equal(new[] { "Tree", "1", "Villager", "1", "Wood", "2", "Wood", "2", "Plank", "1" }, texts);
+        Assert.Equal(new[] { "Tree", "1", "Villager", "1", "Wood", "2", "Wood", "2", "Plank", "1", "Berry", "1", "Tree", "3", "Meat", "1" }, texts);
         Scene.Do("hover Codex", "wait 0.5");
         Assert.Contains("scale (1.3, 1.3, 1.3)", Scene.Shown("Canvas/Codex ")[0]);
         Scene.Do("mouse 0 -5", "wait 0.5", "click Codex");
