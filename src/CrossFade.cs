@@ -19,7 +19,7 @@ public class CrossFade : MonoBehaviour
     /// </summary>
     void Start()
     {
-        explorationTrack.volume = 1;
+        explorationTrack.volume = maxMusicVolume;
         combatTrack.volume = 0;
         TimeManager.Instance.OnNightStart.AddListener(CrossfadeToCombat);
         TimeManager.Instance.OnDayStart.AddListener(CrossfadeToExploration);
@@ -31,14 +31,14 @@ public class CrossFade : MonoBehaviour
 
         // Play restarts the incoming track from its beginning.
         explorationTrack.Play();
-        explorationTrack.DOFade(1, crossFadeDuration);
+        explorationTrack.DOFade(maxMusicVolume, crossFadeDuration);
     }
     private void CrossfadeToCombat()
     {
         explorationTrack.DOFade(0, crossFadeDuration).OnComplete(explorationTrack.Stop);
 
         combatTrack.Play();
-        combatTrack.DOFade(1, crossFadeDuration);
+        combatTrack.DOFade(maxMusicVolume, crossFadeDuration);
     }
 
     /// <summary>

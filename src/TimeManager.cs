@@ -59,12 +59,12 @@ public class TimeManager : MonoBehaviour
 
    void OnEnable()
    {
-      _input.Enable();
+      _input?.Enable();
    }
 
    void OnDisable()
    {
-      _input.Disable();
+      _input?.Disable();
    }
 
    void UpdateLight(float gradientAmount)
