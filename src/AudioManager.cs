@@ -5,18 +5,18 @@ using UnityEngine;
 /// </summary>
 public class AudioManager : MonoBehaviour
 {
-    public static AudioManager ActiveIntance;
+    public static AudioManager ActiveInstance;
     [SerializeField] private Sound[] _sounds;
 
     private void Awake()
     {
-        if (ActiveIntance)
+        if (ActiveInstance)
         {
             Destroy(this.gameObject);
             return;
         }
 
-        ActiveIntance = this;
+        ActiveInstance = this;
         // Sound.source is hidden from the inspector, so each sound gets its source here.
         foreach (Sound sound in _sounds)
         {

@@ -66,7 +66,7 @@ public class Card : MonoBehaviour
         // No highlight while dragging, so cards passed over during a drag stay unmarked.
         if (!PlayerController.Cursor.IsCardHeld())
         {
-            _vizualizer.SetHighlite(true);
+            _vizualizer.SetHighlight(true);
             SetLayerOrder(true);
         }
     }
@@ -75,7 +75,7 @@ public class Card : MonoBehaviour
         if (!_info.IsMovable || IsDisabled) return;
         if (!PlayerController.Cursor.IsCardHeld())
         {
-            _vizualizer.SetHighlite(false);
+            _vizualizer.SetHighlight(false);
             SetLayerOrder(false);
         }
     }
@@ -86,11 +86,11 @@ public class Card : MonoBehaviour
         if (!PlayerController.Cursor.IsCardHeld())
         {
             PlayerController.Cursor.HoldCard(this);
-            AudioManager.ActiveIntance.Play("Pickup");
+            AudioManager.ActiveInstance.Play("Pickup");
 
             // A trigger collider keeps the dragged card from pushing other cards.
             _collider.isTrigger = true;
-            _vizualizer.SetHighlite(false);
+            _vizualizer.SetHighlight(false);
 
             // Detaching lets the card carry the cards below it and makes the old pile recompute
             // its crafting.
@@ -106,7 +106,7 @@ public class Card : MonoBehaviour
         if (PlayerController.Cursor.IsSameCard(this))
         {
             PlayerController.Cursor.ReleaseCard();
-            AudioManager.ActiveIntance.Play("PutDown");
+            AudioManager.ActiveInstance.Play("PutDown");
 
             // A zero-direction cast only tests overlap at the raw mouse point with radius 0.1. The
             // card and the cards it carries can be hit, which is why its own pile is skipped below.
@@ -151,7 +151,7 @@ public class Card : MonoBehaviour
     void SetChild(Card InChild)
     {
         // The joining card's own crafting stops because it now belongs to this pile.
-        if (InChild._crafting.IsRuning)
+        if (InChild._crafting.IsRunning)
         {
             InChild._crafting.StopCrafting();
         }
@@ -246,7 +246,7 @@ public class Card : MonoBehaviour
             _rigidbody2D.bodyType = RigidbodyType2D.Kinematic;
         }
 
-        if (!_info.HasHeath)
+        if (!_info.HasHealth)
         {
             return;
         }
@@ -279,7 +279,7 @@ public class Card : MonoBehaviour
         // A card without another side dissolves at the day or night change.
         if (!_info || !_info.OtherSide)
         {
-            DisolveCard();
+            DissolveCard();
             return;
         }
         // Cards whose two sides are the same do not flip.
@@ -327,11 +327,11 @@ public class Card : MonoBehaviour
 
     public void PortalDestroy()
     {
-        AudioManager.ActiveIntance.Play("Portal");
+        AudioManager.ActiveInstance.Play("Portal");
         DefaultDestroy();
     }   
 
-    public void DisolveCard() 
+    public void DissolveCard() 
     {
 
 
@@ -409,7 +409,7 @@ public class Card : MonoBehaviour
         transform.localPosition = localPos;
     }
 
-    public void SetLayerOrder(bool IsHighlite = false)
+    public void SetLayerOrder(bool IsHighlight = false)
     {
         if (_parentCard)
         {
@@ -420,7 +420,7 @@ public class Card : MonoBehaviour
         else
         {
             Vector3 pos = transform.position;
-            if (IsHighlite)
+            if (IsHighlight)
             {
                 pos.z = -MAX_CURSOR_FRONT_LAYER;
             }

@@ -18,6 +18,6 @@ public class CardInfo : ScriptableObject
     /// <summary>
     /// Zero or negative health counts as no health.
     /// </summary>
-    public bool HasHeath => Health > 0;
+    public bool HasHealth => Health > 0;
     public bool HasDamage => Damage > -1;
 }

@@ -27,7 +27,7 @@ public class CardVizualizer : MonoBehaviour
         _name.text = info.name;
         _image.sprite = info.Image;
         _damageIcon.SetActive(info.HasDamage);
-        _healthIcon.SetActive(info.HasHeath);
+        _healthIcon.SetActive(info.HasHealth);
         _damage.text = info.Damage.ToString();
         _healt.text = info.Health.ToString();
         _bg.sprite = _bgSprites[(int)info.CardType];
@@ -48,9 +48,9 @@ public class CardVizualizer : MonoBehaviour
         }
     }
 
-    public void SetHighlite(bool IsHighlited)
+    public void SetHighlight(bool IsHighlighted)
     {
-        if (IsHighlited)
+        if (IsHighlighted)
         {
             // Highlighting scales the whole card by ten percent, so it replaces any other local
             // scale set on this object.

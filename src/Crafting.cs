@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public class Crafting : MonoBehaviour
 {
     [SerializeField] private Slider _slider;
-    public bool IsRuning { get; private set; }
+    public bool IsRunning { get; private set; }
     public CardRecipe CurrRecipe { get; private set; }
     private List<Card> _currCard;
     private float _currTime;
@@ -49,13 +49,13 @@ public class Crafting : MonoBehaviour
         CurrRecipe = recipe;
         _slider.value = 0;
         _slider.gameObject.SetActive(true);
-        AudioManager.ActiveIntance.Play("Production");
-        IsRuning = true;
+        AudioManager.ActiveInstance.Play("Production");
+        IsRunning = true;
     }
 
     public void StopCrafting()
     {
-        IsRuning = false;
+        IsRunning = false;
         _slider.value = 0;
         _slider.gameObject.SetActive(false);
         CurrRecipe = null;
@@ -63,7 +63,7 @@ public class Crafting : MonoBehaviour
 
     void Update()
     {
-        if (IsRuning)
+        if (IsRunning)
         {
             _currTime += Time.deltaTime;
             // ProcessTime defaults to -1 in CardRecipe, so recipes must set a positive time or the
@@ -75,7 +75,7 @@ public class Crafting : MonoBehaviour
                 // The first card is kept so the pile can be told to re-evaluate after the
                 // ingredients are destroyed.
                 card = _currCard[0];
-                IsRuning = false;
+                IsRunning = false;
                 _currTime = 0;
 
                 for (int i = 0; i < CurrRecipe.ResultCards.Count; i++)
@@ -86,7 +86,7 @@ public class Crafting : MonoBehaviour
                 }
 
                 _currCard.ForEach(c => c.DestroyCard());
-                AudioManager.ActiveIntance.Play("ProductFinished");
+                AudioManager.ActiveInstance.Play("ProductFinished");
                 _slider.gameObject.SetActive(false);
                 CurrRecipe = null;
                 if(card) card.OnPileChange();

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class EnemyCard : Card
 {
     private PeriodicMovement _periodicMovement;
-    private float FightLenght = 3;
+    private float FightLength = 3;
     public CardInfo SpawnOnDeath;
     public Slider slider;
     private float currTime = 0;
@@ -51,8 +51,8 @@ public class EnemyCard : Card
         {
             yield return null;
             currTime += Time.deltaTime;
-            slider.value = currTime / FightLenght;
-            if (currTime >= FightLenght)
+            slider.value = currTime / FightLength;
+            if (currTime >= FightLength)
             {
                 IsFighting = false;
                 // Both damage values are read before either card takes damage, so the exchange is
@@ -90,7 +90,7 @@ public class EnemyCard : Card
     {
         CardSpawner.Instance.SpawnCard(SpawnOnDeath, transform.position);
         // The cast assumes the info is a MovementCardInfo; any other type makes this throw.
-        AudioManager.ActiveIntance.Play((_info as MovementCardInfo).deathSound);
+        AudioManager.ActiveInstance.Play((_info as MovementCardInfo).deathSound);
         base.OnDeath();
     }
 

@@ -15,10 +15,10 @@ public class Health : MonoBehaviour
 
     public bool IsDeath { get; private set; } = true;
     
-    public void InitHealth(int amout)
+    public void InitHealth(int amount)
     {
-        CurrHealth = amout;
-        MaxHealth = amout;
+        CurrHealth = amount;
+        MaxHealth = amount;
         IsDeath = false;
         OnHealthChange.Invoke(CurrHealth, MaxHealth);
     }
@@ -28,14 +28,14 @@ public class Health : MonoBehaviour
         OnHealthChange.Invoke(Mathf.Max(CurrHealth, 0), MaxHealth);
     }
 
-    public void DealDamage(int amout)
+    public void DealDamage(int amount)
     {
         // Zero or negative damage and damage to a dead card are ignored.
-        if (amout <= 0 || IsDeath)
+        if (amount <= 0 || IsDeath)
         {
             return;
         }
-        CurrHealth -= amout;
+        CurrHealth -= amount;
         OnHealthChange.Invoke(Mathf.Max(CurrHealth, 0), MaxHealth);
         // A dead card ignores further hits, so OnDeath fires once.
         if(CurrHealth <= 0)

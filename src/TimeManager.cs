@@ -109,7 +109,7 @@ public class TimeManager : MonoBehaviour
             isDay = false;
 
             OnNightStart?.Invoke();
-            AudioManager.ActiveIntance.Play("cardShuffle");
+            AudioManager.ActiveInstance.Play("cardShuffle");
             Debug.Log("Night start");
          }
       }
@@ -125,7 +125,7 @@ public class TimeManager : MonoBehaviour
             cycleTimer = 0;
             isDay = true;
 
-            AudioManager.ActiveIntance.Play("cardShuffle");
+            AudioManager.ActiveInstance.Play("cardShuffle");
             OnDayStart?.Invoke();
             Debug.Log("Day start.");
             // dayNumber counts completed nights and drives difficulty selection.

@@ -47,17 +47,17 @@ public class CraftTests
         var tree = Scene.Spawn(Game.Tree, 7, -4);
         var crafting = Scene.Get<Crafting>(other, "_crafting");
         Scene.Drag(7, -3.5f, 5, -3.5f);
-        Assert.True(crafting.IsRuning);
+        Assert.True(crafting.IsRunning);
         Scene.Do("wait 2");
         Scene.Drag(5, -3.98f, 7, -3.98f);
-        Assert.False(crafting.IsRuning);
+        Assert.False(crafting.IsRunning);
         Scene.Do("wait 4");
         Assert.True(tree);
 
         var berry = Scene.Spawn(Game.Berry, 3, -4);
         Scene.Drag(3, -3.5f, 5, -3.5f);
         Assert.Same(other, berry.GetTopCard());
-        Assert.False(crafting.IsRuning);
+        Assert.False(crafting.IsRunning);
     }
 
     [Fact]

@@ -28,14 +28,14 @@ public class TimeTests
         Assert.Same(Game.Guard, villager.GetInfo());
         Assert.Equal(3, villager._health.CurrHealth);
         Assert.False(berry);
-        Assert.True(Scene.Get<Crafting>(wood, "_crafting").IsRuning);
+        Assert.True(Scene.Get<Crafting>(wood, "_crafting").IsRunning);
         Assert.Same(Game.Tree, tree.GetInfo());
         Assert.Same(Game.PortalI, PortalCard.Instance.GetInfo());
         Scene.Drag(-6, -3.5f, 6, -3.5f);
-        Assert.False(Scene.Get<Crafting>(tree, "_crafting").IsRuning);
+        Assert.False(Scene.Get<Crafting>(tree, "_crafting").IsRunning);
         Scene.Do("wait 40");
         Assert.Same(Game.Villager, villager.GetInfo());
-        Assert.True(Scene.Get<Crafting>(tree, "_crafting").IsRuning);
+        Assert.True(Scene.Get<Crafting>(tree, "_crafting").IsRunning);
         Assert.Equal(1, TimeManager.Instance.dayNumber);
     }
 
@@ -106,8 +106,8 @@ public class TimeTests
     public void SoundsPlayByNameAndMusicPausesAndPlays()
     {
         Scene.Load(1);
-        AudioManager.ActiveIntance.Play("Portal");
-        AudioManager.ActiveIntance.Play("Nothing");
+        AudioManager.ActiveInstance.Play("Portal");
+        AudioManager.ActiveInstance.Play("Nothing");
         Scene.Do("click MusicOff");
         Scene.Do("click MusicOn");
         Assert.Equal(new[] { "audio: play Portal", "warning: Sound Nothing not found", "audio: pause Exploration", "audio: pause Combat",
