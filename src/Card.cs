@@ -54,9 +54,9 @@ public class Card : MonoBehaviour
         }
     }
 
-    internal void Disable(bool v)
+    internal void Disable(bool disabled)
     {
-        IsDisabled = v;
+        IsDisabled = disabled;
     }
 
     void OnMouseEnter()

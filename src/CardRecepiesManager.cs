@@ -34,15 +34,15 @@ public class CardRecepiesManager : MonoBehaviour
         });
         for (int i = 0; i < _recipes.Recipes.Count; i++)
         {
-            var card = _recipes.Recipes[i].RequiredCards;
-            if (card.Count == cards.Count)
+            var requiredCards = _recipes.Recipes[i].RequiredCards;
+            if (requiredCards.Count == cards.Count)
             {
                 bool correct = true;
-                for (int j = 0; j < card.Count; j++)
+                for (int j = 0; j < requiredCards.Count; j++)
                 {
                     // Comparison is element by element, so duplicates count: two of the same card
                     // only match a recipe listing it twice.
-                    if (card[j] != cards[j])
+                    if (requiredCards[j] != cards[j])
                     {
                         correct = false;
                         break;

@@ -20,10 +20,10 @@ public class DifficultyManager : MonoBehaviour
       public DifficultySettings GetStageSettings()
       {
             // Matched against dayNumber, not stageNumber.
-            int stage = TimeManager.Instance.dayNumber;
+            int day = TimeManager.Instance.dayNumber;
             foreach (DifficultySettings StageDifficultySetting in StageDifficultySettings)
             {
-                  if (stage < StageDifficultySetting.MaxDaysInfluence)
+                  if (day < StageDifficultySetting.MaxDaysInfluence)
                   {
                         return StageDifficultySetting;
                   }

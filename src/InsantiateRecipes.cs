@@ -19,10 +19,10 @@ public class InsantiateRecipes : MonoBehaviour
             cardItem.GetComponent<InitCard>().InitializeItem(cardInfo.name, cardAmount1, cardInfo.Image);
 
             var cardItemRect = cardItem.GetComponent<RectTransform>();
-            var pivot = cardItemRect.anchoredPosition;
+            var cardItemPos = cardItemRect.anchoredPosition;
             // Centers the single ingredient between the first slot and the second slot.
-            pivot.x = secondIngredientPositionX / 2;
-            cardItemRect.anchoredPosition = pivot;
+            cardItemPos.x = secondIngredientPositionX / 2;
+            cardItemRect.anchoredPosition = cardItemPos;
 
             GameObject result = Instantiate(recipeItem);
             result.GetComponent<InitCard>().InitializeItem(productInfo.name, amountOfProducts, productInfo.Image);

@@ -22,12 +22,12 @@ public class PopulateList : MonoBehaviour
 
     private void Start()
     {
-        var sizeDelta = GetComponent<RectTransform>();
+        var rectTransform = GetComponent<RectTransform>();
         var yPosition = (cardRecepies.Recipes.Count + 1) * Mathf.Abs(panelOffset + 10);
 
-        var newSizeDelta = sizeDelta.sizeDelta;
+        var newSizeDelta = rectTransform.sizeDelta;
         newSizeDelta.y = yPosition;
-        sizeDelta.sizeDelta = newSizeDelta;
+        rectTransform.sizeDelta = newSizeDelta;
         PopulateListView();
     }
 

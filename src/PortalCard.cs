@@ -107,12 +107,12 @@ public class PortalCard : Card
                 return;
             }
         }
-        PortalCardInfo card = _info as PortalCardInfo;
+        PortalCardInfo portalInfo = _info as PortalCardInfo;
         TimeManager.Instance.IncreaseStage();
         // Without a next stage the win screen loads; otherwise the portal becomes the next stage.
-        if(!card.NextFaze)
+        if(!portalInfo.NextFaze)
             UIScriptManu.Instance.LoadWin();
         else
-            SetInfo(card.NextFaze);
+            SetInfo(portalInfo.NextFaze);
     }
 }

@@ -70,7 +70,7 @@ public class WaveManager : MonoBehaviour
         }
         while (true)
         {
-                Vector2 loc = GetRandomPointOffseted(out var what);
+                Vector2 loc = GetRandomPointOffseted(out var side);
                 // Throws if the chosen preset has an empty enemy list.
                 var  enemyInfo = enemyCardInfoPreset.EnemyCardInfos[Random.Range(0, enemyCardInfoPreset.EnemyCardInfos.Count)];
                 var spawnedEnemy = CardSpawner.Instance.SpawnEnemyCard(enemyInfo, loc);
