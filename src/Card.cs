@@ -393,10 +393,9 @@ public class Card : MonoBehaviour
     {
         if (PlayerController.Cursor.IsSameCard(this))
         {
-            Vector3 pos = transform.position;
             // The held card follows the clamped cursor plus the grab offset. z is kept so its
             // layer order stays.
-            pos = PlayerController.Cursor.OffsetCursorPosition + PlayerController.Cursor.CursorPosition;
+            Vector3 pos = PlayerController.Cursor.OffsetCursorPosition + PlayerController.Cursor.CursorPosition;
             pos.z = transform.position.z;
             transform.position = pos;
         }

@@ -16,7 +16,7 @@ public class CodexOpenClose : MonoBehaviour
     {
         if (isClosed == true)
         {
-            panel.GetComponent<Image>().enabled = true;
+            panel.enabled = true;
             panel.DOFade(1, 0);
 
             topPanel.SetActive(true);
@@ -27,7 +27,7 @@ public class CodexOpenClose : MonoBehaviour
         }
         else if (isClosed == false)
         {
-            panel.GetComponent<Image>().enabled = false;
+            panel.enabled = false;
             panel.DOFade(0, 0);
 
             topPanel.SetActive(false);

@@ -71,10 +71,9 @@ public class Crafting : MonoBehaviour
             _slider.value = _currTime / CurrRecipe.ProcessTime;
             if (_currTime >= CurrRecipe.ProcessTime)
             {
-                Card card ;
                 // The first card is kept so the pile can be told to re-evaluate after the
                 // ingredients are destroyed.
-                card = _currCard[0];
+                Card card = _currCard[0];
                 IsRunning = false;
                 _currTime = 0;
 

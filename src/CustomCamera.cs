@@ -60,9 +60,8 @@ public class CustomCamera : MonoBehaviour
    {
       if (IsMoving)
       {
-         var raw   = LastPos;
          // Delta runs old minus new, so the view moves opposite to the cursor, as in a drag.
-         var mouseMove = raw - PlayerController.Cursor.RealCursorPosition;
+         var mouseMove = LastPos - PlayerController.Cursor.RealCursorPosition;
          LastPos = PlayerController.Cursor.RealCursorPosition;
          // Scaled by the view height (2 × orthographicSize), so the same cursor delta pans further
          // when zoomed out.
@@ -72,7 +71,7 @@ public class CustomCamera : MonoBehaviour
          dims.x = 2f * (currCamera.orthographicSize * Screen.width / Screen.height);
          dims.y = 2f * (currCamera.orthographicSize * Screen.height / Screen.width);
 
-         Vector3 finalMove = currCamera.transform.position + move * 1f;
+         Vector3 finalMove = currCamera.transform.position + move;
          // Clamps the camera between Boundery1 and Boundery2, widened by BouderyOffset and pulled
          // in by the view size.
          finalMove.x = Mathf.Max(PlayerController.Cursor.Boundery1.position.x - BouderyOffset.x + dims.x, Mathf.Min(PlayerController.Cursor.Boundery2.position.x + BouderyOffset.x - dims.x, finalMove.x));

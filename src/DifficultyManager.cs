@@ -71,6 +71,6 @@ public class EnemyCardInfoPresets
             var clampedCurrentStage = System.Math.Clamp(TimeManager.Instance.dayNumber - MinDaysInfluence, 0, localMaxStage);
             // Curve output divides the base, so a higher curve means faster spawns; e.g. base 1,
             // curve 2, variation 0.05 gives 0.55 s.
-            return BaseTimePerSpawn * 1 / TimePerSpawn_DifCurve.Evaluate(clampedCurrentStage / (float)localMaxStage) + Random.Range(TimePerSpawn_VariationRange.x, TimePerSpawn_VariationRange.y);
+            return BaseTimePerSpawn / TimePerSpawn_DifCurve.Evaluate(clampedCurrentStage / (float)localMaxStage) + Random.Range(TimePerSpawn_VariationRange.x, TimePerSpawn_VariationRange.y);
       }
 }

@@ -89,7 +89,7 @@ public class WaveManager : MonoBehaviour
     _BoxSide GetRandomSide()
     {
         // Upper bound is exclusive for ints, so all four sides are equally likely.
-        return (_BoxSide)(byte)Random.Range(0, 4);
+        return (_BoxSide)Random.Range(0, 4);
     }
 
     private Vector2 GetRandomPointOffseted(out _BoxSide side)
