@@ -15,6 +15,6 @@ public class HoverFuncitonality : MonoBehaviour , IPointerEnterHandler, IPointer
     public void OnPointerExit(PointerEventData eventData)
     {
         // Always returns to unit scale, not to the scale the object had before.
-        transform.DOScale(new Vector3(1f, 1f, 1f), time);
+        transform.DOScale(Vector3.one, time);
     }
 }
